@@ -33,6 +33,9 @@ public class D_Item : MonoBehaviour
             if (Sections[currentSection].needsOptions)
             {
                 canContinue = false;
+                // Stays on the last line while the choice waits, so the section does not count as
+                // finished and that line is the one returned again.
+                currentText--;
                 // More than two options opens the three-button popup.
                 if(Sections[currentSection].options.Length > 2)
                 {
