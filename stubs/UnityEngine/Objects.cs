@@ -175,10 +175,9 @@ namespace UnityEngine
         readonly Dictionary<string, bool> values = new Dictionary<string, bool>();
         readonly List<(string parameter, bool value, Action handler)> events = new List<(string, bool, Action)>();
 
-        public bool GetBool(string name) => values.TryGetValue(name, out bool v) && v;
         public void SetBool(string name, bool value)
         {
-            if (GetBool(name) == value) return;
+            if (values.TryGetValue(name, out bool was) ? was == value : !value) return;
             values[name] = value;
             Engine.Show($"animator {this.name}: {name} = {value}");
             foreach (var e in events.Where(e => e.parameter == name && e.value == value).ToList())
