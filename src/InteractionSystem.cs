@@ -130,6 +130,7 @@ public class InteractionSystem : MonoBehaviour
         UpdateInventory();
         // Cleared so the player can move right after loading.
         isOpen = false;
+        currentStatus = playerData.feelingsBar;
         feelingsBar.SetMaxBar(playerData.feelingsBar);
         
     }

@@ -294,6 +294,12 @@ public class JobTests : Play
         Assert.False(Shown("Letter") || Shown("Lighter"));
         Assert.InRange(X, 2, 2.1f);
         Assert.Equal(40, Bar);
+        // The bar goes on from the saved value, not from the start value.
+        Press(KeyCode.LeftShift);
+        WalkTo(3.5f);
+        E();
+        Click("Destroy");
+        Assert.Equal(50, Bar);
     }
 
     [Fact]
