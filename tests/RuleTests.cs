@@ -6,13 +6,17 @@ using Xunit;
 public class RuleTests : Play
 {
     [Fact]
-    public void DoorCheckRefusesWithNothingHeldSaysNothingAtTheLockedAtticAndOpensWithNoKey()
+    public void DoorCheckRefusesWithoutTheKeySaysNothingAtTheLockedAtticAndOpensWithNoKey()
     {
-        ContinueAt(13.2f, new string[0]);
-        E();
-        Assert.True(Saw("sound SFXCh: doorLockedClip"));
-        Wait(4.5f);
-        Assert.Equal(13.2f, X);
+        foreach (var held in new[] { new string[0], new[] { "Lighter" } })
+        {
+            ContinueAt(13.2f, held);
+            Screen.GetStringBuilder().Clear();
+            E();
+            Assert.True(Saw("sound SFXCh: doorLockedClip"));
+            Wait(4.5f);
+            Assert.Equal(13.2f, X);
+        }
 
         ContinueAt(33, new[] { "Lighter" });
         Screen.GetStringBuilder().Clear();
@@ -53,6 +57,7 @@ public class RuleTests : Play
         Assert.True(Shown("MementoWindow"));
         Press(KeyCode.Tab);
         Assert.False(Shown("InventoryWindow"));
+        Assert.True(Player.isOpen);
     }
 
     [Fact]
