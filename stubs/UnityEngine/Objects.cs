@@ -74,10 +74,8 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         internal override bool Alive => !destroyed && gameObject.Alive;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public Transform transform => gameObject.transform;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public bool CompareTag(string t) => gameObject.CompareTag(t);
     }
 
     public class Transform : Component
