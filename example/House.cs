@@ -208,7 +208,7 @@ public static class House
         Player.Lighter = Obj("LighterFlame", hand, -5.0f, false);
         Player.Luz_apagado = Obj("LightOff", hand, -5.0f);
 
-        var camera = Obj("Main Camera", null, BedroomMin.x, tag: "MainCamera");
+        var camera = Obj("Main Camera", tag: "MainCamera");
         camera.transform.position = new Vector3(BedroomMin.x, BedroomMin.y, -10);
         camera.AddComponent<Camera>();
         var cam = camera.AddComponent<CameraScript>();
