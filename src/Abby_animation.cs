@@ -32,8 +32,8 @@ public class Abby_animation : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // A sleeping body is treated as standing still: both walk flags clear and footsteps stop
-        // before any input is read.
+        // A sleeping body is treated as standing still: both walk flags clear and footsteps stop,
+        // and the walk keys are not read; the lighter key still is.
         if (rb.IsSleeping())
         {
             charAnimator.SetBool("isLeft", false);
@@ -42,10 +42,8 @@ public class Abby_animation : MonoBehaviour
             charAnimator2.SetBool("isRight", false);
             animPlay = false;
             AudioManager.Instance.StopFootstepsBoth();
-            return;
         }
-
-        if (Input.GetKey(KeyCode.D))
+        else if (Input.GetKey(KeyCode.D))
         {
             charAnimator.SetBool("isRight", true);
             charAnimator2.SetBool("isRight", true);

@@ -269,6 +269,7 @@ public class UI_Control : MonoBehaviour
         vp.Stop();
         vp.Prepare();
         mainMenuButtons.SetActive(false);
+        mainMenuButtonsNoSave.SetActive(false);
         controlsButtons.SetActive(false);
         player.gameObject.GetComponent<BoxCollider>().enabled = true;
 

@@ -32,6 +32,10 @@ public class JobTests : Play
         Assert.False(Shown("MainMenu"));
         Assert.True(Player.GetComponent<BoxCollider>().enabled);
         Assert.Equal((-5.33f, 50f), (X, Bar));
+        // At the end the video shows the main menu again, with none of its buttons.
+        Player.GetComponent<Rigidbody>().position = new Vector3(93, 1.35f, -3.74f);
+        WalkTo(94);
+        Assert.True(Shown("MainMenu") && !Shown("NewGame"));
     }
 
     [Fact]
@@ -78,6 +82,13 @@ public class JobTests : Play
         Assert.False(Shown("HintArrow") || Shown("HintMark") || Shown("LightOff"));
         Press(KeyCode.LeftShift);
         Assert.True(Shown("HintArrow") && Shown("LightOff"));
+        // Standing still behind a text until the body sleeps, Shift still works.
+        Press(KeyCode.LeftShift);
+        WalkTo(0.5f);
+        E();
+        Wait(1);
+        Press(KeyCode.LeftShift);
+        Assert.False(Shown("LighterFlame"));
     }
 
     [Fact]
