@@ -35,9 +35,8 @@ public class Conversations : MonoBehaviour
                     target = this.transform.position;
                     dialogos[conversation].GetComponent<Rigidbody>().MovePosition(transform.position);
                     
-                    // The counter restarts at 0 here but at 1 when the player leaves, so later
-                    // dialogues take one extra press.
-                    contador = 0;
+                    // The next dialogue shows its first line on arrival, as when the player enters.
+                    contador = 1;
                 }
                 else
                 {

@@ -29,11 +29,11 @@ public class End : MonoBehaviour
 
         // Counts picked entries among every inventory object, so the screen reads picked out of
         // total.
+        itemCount = 0;
         foreach (InventoryObjects i in playerData.inventoryObjects)
         {
             if (i.picked == true)
             {
-                // itemCount is never reset, so calling EndScreen again adds to the earlier count.
                 itemCount++;
             }
         }

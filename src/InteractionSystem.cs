@@ -167,7 +167,7 @@ public class InteractionSystem : MonoBehaviour
                         door.fadeIn();
                     }
                 }
-                else if(!door.isAttic && door.key.name != "Lighter")
+                else if(!door.isAttic && door.key.name != "Lighter" && !pickedItems.Exists(held => held.name == door.key.name))
                 {
                     //DoorLocked
                     AudioManager.Instance.PlayDoorLocked();
