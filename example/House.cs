@@ -134,10 +134,10 @@ public static class House
         return g;
     }
 
-    static strignArray Lines(params string[] texts) =>
-        new strignArray { texts = texts, options = new int[0], dub = new AudioClip[0] };
+    static Section Lines(params string[] texts) =>
+        new Section { texts = texts, options = new int[0], dub = new AudioClip[0] };
 
-    static strignArray Ask(int[] options, params string[] texts)
+    static Section Ask(int[] options, params string[] texts)
     {
         var s = Lines(texts);
         s.needsOptions = true;
@@ -145,7 +145,7 @@ public static class House
         return s;
     }
 
-    static D_Item Sign(string name, string tag, float x, params strignArray[] sections)
+    static D_Item Sign(string name, string tag, float x, params Section[] sections)
     {
         var d = Trigger(name, x, tag).AddComponent<D_Item>();
         d.ui = ui;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class strignArray
+public class Section
 {
     [TextArea]
     public string[] texts;
@@ -14,7 +14,7 @@ public class D_Item : MonoBehaviour
 {
     public UI_Control ui;
     public int currentSection = 0, currentText = 0;
-    public strignArray[] Sections;
+    public Section[] Sections;
     bool canContinue = true;
     /// <summary>
     /// currentText is one past the index of the line shown; an empty string signals that the
