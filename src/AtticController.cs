@@ -232,7 +232,7 @@ public class AtticController : MonoBehaviour
         }
     }
 
-    public void AtticcEnd()
+    public void AtticEnd()
     {
         keys.SetActive(true);
     }

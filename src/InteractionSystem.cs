@@ -88,7 +88,7 @@ public class InteractionSystem : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.Tab))
         {
-            ToogleInventory();
+            ToggleInventory();
         }
         if (Input.GetKeyDown(KeyCode.E) && WithDoor)
         {
@@ -412,7 +412,7 @@ public class InteractionSystem : MonoBehaviour
     /// <summary>
     /// function to show the inventory
     /// </summary>
-    public void ToogleInventory()
+    public void ToggleInventory()
     {
         // When something else has set isOpen (a dialogue or memento), Tab does nothing. It only
         // closes the inventory when the inventory is what is open.

@@ -245,7 +245,7 @@ public class UI_Control : MonoBehaviour
         }
         if (playerData.dialogues[8].picked)
         {
-            attic.AtticcEnd();
+            attic.AtticEnd();
         }
 
         fadeOut.fadeOutGlobal();
