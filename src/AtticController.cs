@@ -35,7 +35,7 @@ public class AtticController : MonoBehaviour
 
     private bool pause;
 
-    private bool newBarStatus;
+    private bool stepDone;
 
     /// <summary>
     /// The hand's start pose is saved so the scripted offsets below can be undone at step 59.
@@ -94,16 +94,16 @@ public class AtticController : MonoBehaviour
         }
 
         // These checks repeat every frame while dialogue holds the value, so one-shot work is
-        // guarded by newBarStatus.
+        // guarded by stepDone.
         if(dialogue == 0)
         {
             Debug.Log("0");
             abby_Animation.attic = true;
-            if(!newBarStatus)
+            if(!stepDone)
             {
                 AudioManager.Instance.PlaySfx(startClip);
                 abby_Animation.TurnOnLighterAttic();
-                newBarStatus = true;
+                stepDone = true;
             }
             
             shadowBed.SetActive(false);
@@ -113,8 +113,8 @@ public class AtticController : MonoBehaviour
 
         if (dialogue == 13)
         {
-            // Clearing newBarStatus here re-arms the one-shot block at step 59.
-            newBarStatus = false;
+            // Clearing stepDone here re-arms the one-shot block at step 59.
+            stepDone = false;
             // A 60 unit offset moves the hand out of view.
             hand.transform.localPosition = new Vector3(handPos.x - 60, handPos.y, handPos.z);
             abbyAnim.SetTrigger("3");
@@ -184,17 +184,17 @@ public class AtticController : MonoBehaviour
             abbyAnim.SetTrigger("3");
             shadowAnim.SetTrigger("Off");
 
-            if (!newBarStatus)
+            if (!stepDone)
             {
 
                 keys.SetActive(true);
                 shadow.transform.position = new Vector3(shadow.transform.position.x, shadow.transform.position.y, shadow.transform.position.z + (2f));
                 hand.transform.localPosition = handPos;
-                // Lowers the bar by 10 once; newBarStatus stops this from repeating on later
+                // Lowers the bar by 10 once; stepDone stops this from repeating on later
                 // frames.
                 player.GoodBarStatus(-10);
 
-                newBarStatus = true;
+                stepDone = true;
                 AudioManager.Instance.PlaySfx(destroyClip);
             }
 
