@@ -7,7 +7,6 @@ public class Conversations : MonoBehaviour
 
     int contador = 1;
     bool start = false;
-    private Vector3 target;
 
 
     // Start is called before the first frame update
@@ -32,7 +31,6 @@ public class Conversations : MonoBehaviour
                 conversation++;
                 if (conversation <= dialogos.Length-1)
                 {
-                    target = this.transform.position;
                     dialogos[conversation].GetComponent<Rigidbody>().MovePosition(transform.position);
                     
                     // The next dialogue shows its first line on arrival, as when the player enters.

@@ -45,8 +45,6 @@ public class InteractionSystem : MonoBehaviour
 
     private GameObject[] Hints;
 
-    private Item_Description description;
-
     #region Memento variables
     //Object to show the memento related variables
     public GameObject MementoWindow;
@@ -204,8 +202,7 @@ public class InteractionSystem : MonoBehaviour
         {
             
 
-            shadow = currentSign.isShadow;
-            ui.ShowText(currentSign.GetCurrentText(), shadow);
+            ui.ShowText(currentSign.GetCurrentText(), currentSign.isShadow);
             
             if (pickedItems.Count > 0)
             {
@@ -370,14 +367,12 @@ public class InteractionSystem : MonoBehaviour
     }
 
     private D_Item currentSign;
-    private bool shadow;
     private void DialogoObjeto()
     {
-        shadow = itemDetected.GetComponent<D_Item>().isShadow;
         // Sets currentSign so later E presses in ReadText advance this item's text.
         currentSign = itemDetected.gameObject.GetComponent<D_Item>();
             insideText = true;
-        ui.ShowText(currentSign.GetCurrentText(), shadow);
+        ui.ShowText(currentSign.GetCurrentText(), currentSign.isShadow);
         
         
     }
@@ -482,7 +477,7 @@ public class InteractionSystem : MonoBehaviour
                 isOpen = true;
             }
             int seccion = other.gameObject.GetComponent<D_Item>().currentSection;
-            if (other.gameObject.gameObject.GetComponent<D_Item>().currentText >
+            if (other.gameObject.GetComponent<D_Item>().currentText >
                 other.gameObject.GetComponent<D_Item>().Sections[seccion].texts.Length)
             {
                 // Uses currentSign, which OnTriggerEnter set for this trigger. A finished
@@ -543,8 +538,7 @@ public class InteractionSystem : MonoBehaviour
             
             currentSign = other.gameObject.GetComponent<D_Item>();
             insideText = true;
-            shadow = other.GetComponent<D_Item>().isShadow;
-            ui.ShowText(currentSign.GetCurrentText(), shadow);
+            ui.ShowText(currentSign.GetCurrentText(), currentSign.isShadow);
             if (other.gameObject.tag == "Dialogue")
             {
                 // Only "Dialogue" triggers are recorded for saving. "Dialogue_Move" ones are not.
@@ -650,9 +644,8 @@ public class InteractionSystem : MonoBehaviour
     public void ShowDescription(int id)
     {
         
-        description = pickedItems[id].GetComponent<Item_Description>();
         itemImage.sprite = pickedItems[id].GetComponent<Image>().sprite;
-        itemD.text = description.IteDescription;
+        itemD.text = pickedItems[id].GetComponent<Item_Description>().IteDescription;
         itemImage.gameObject.SetActive(true);
         itemD.gameObject.SetActive(true);
     }

@@ -9,7 +9,6 @@ public class Player_Controls : MonoBehaviour
     private Rigidbody rb;
     private Vector3 movement;
     private InteractionSystem inventario;
-    private bool stopmovement;
 
 
     void Start()
@@ -40,9 +39,7 @@ public class Player_Controls : MonoBehaviour
     void FixedUpdate()
     {
         // Movement stops while anything is open. Input is still read, so walking resumes at once.
-        stopmovement = inventario.isOpen;
-
-        if (stopmovement)
+        if (inventario.isOpen)
         {
             return;
         }
